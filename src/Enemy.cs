@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class Enemy : MonoBehaviour
+{
+    public int health;
+
+    public int max_health;
+}
