@@ -214,8 +214,7 @@ public class Secret : MonoBehaviour
             bullet.GetComponent<Rigidbody2D>().velocity = new Vector2(dir.x, dir.y);
             bullet.transform.rotation = Quaternion.LookRotation(Vector3.forward, tomfooleryPosition.position);
             Destroy(bullet, 3);
-             // This advances the shared angle field, which SpawnProjectile also reads.
-             angle += incrementation_value;
+             start_angle2 += incrementation_value;
          }
     }
 
