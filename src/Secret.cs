@@ -167,8 +167,8 @@ public class Secret : MonoBehaviour
     }
 
     private float angle = 0;
-    private float angle2 = 0;
-    private float angle3 = 0;
+    private float star_angle = 0;
+    private float moving_circle_angle = 0;
     /// <summary>
     /// One bullet per call, with the direction angle stepping 10 degrees and wrapping to 0 at 360.
     /// </summary>
@@ -177,8 +177,8 @@ public class Secret : MonoBehaviour
 
         for (int i = 0; i <= 0; i++)
         {
-            float x = startPoint.x + Mathf.Sin((bossPosition.rotation.z *angle3 + (180 * i)) * Mathf.PI / 180.0f);
-            float y = startPoint.y + Mathf.Cos((bossPosition.rotation.z *angle3 + (180 * i)) * Mathf.PI / 180);
+            float x = startPoint.x + Mathf.Sin((bossPosition.rotation.z *moving_circle_angle + (180 * i)) * Mathf.PI / 180.0f);
+            float y = startPoint.y + Mathf.Cos((bossPosition.rotation.z *moving_circle_angle + (180 * i)) * Mathf.PI / 180);
             Vector2 dir = (new Vector3(x, y, 0) - startPoint).normalized * projectileSpeed;
             GameObject bullet = Instantiate(ProjectilePrefab, startPoint, Quaternion.identity);
             bullet.GetComponent<Rigidbody2D>().velocity = new Vector2(dir.x, dir.y);
@@ -186,10 +186,10 @@ public class Secret : MonoBehaviour
             Destroy(bullet, 3);
         }
 
-        angle3 += 10;
-        if(angle3 >= 360)
+        moving_circle_angle += 10;
+        if(moving_circle_angle >= 360)
         {
-            angle3 = 0; 
+            moving_circle_angle = 0; 
         }
     }
     
@@ -202,19 +202,19 @@ public class Secret : MonoBehaviour
     {
         // With one step the increment is the full span: 270 - 90 = 180.
         float incrementation_value = (end_angle- start_angle)/1;
-        float start_angle2 = start_angle;
+        float hemi_angle = start_angle;
          for (int e = 0; e <= 0; e++)
          {
-            // start_angle2 stays at start_angle, so each shot leaves at 90 degrees measured from
+            // hemi_angle stays at start_angle, so each shot leaves at 90 degrees measured from
             // +y, i.e. along +x.
-            float x = tomfooleryPosition.position.x + Mathf.Sin(start_angle2 * Mathf.PI / 180.0f);
-            float y = tomfooleryPosition.position.y + Mathf.Cos(start_angle2 * Mathf.PI / 180);
+            float x = tomfooleryPosition.position.x + Mathf.Sin(hemi_angle * Mathf.PI / 180.0f);
+            float y = tomfooleryPosition.position.y + Mathf.Cos(hemi_angle * Mathf.PI / 180);
             Vector2 dir = (new Vector3(x, y, 0) - tomfooleryPosition.position).normalized * projectileSpeed;
             GameObject bullet = Instantiate(ProjectilePrefab, tomfooleryPosition.position, Quaternion.identity);
             bullet.GetComponent<Rigidbody2D>().velocity = new Vector2(dir.x, dir.y);
             bullet.transform.rotation = Quaternion.LookRotation(Vector3.forward, tomfooleryPosition.position);
             Destroy(bullet, 3);
-             start_angle2 += incrementation_value;
+             hemi_angle += incrementation_value;
          }
     }
 
@@ -227,17 +227,17 @@ public class Secret : MonoBehaviour
         for (int inx = 0; inx <= 5; inx++)
         {
             AudioManager.Instance.RandomSoundEffect(shootSounds);
-            float x = startPoint.x + Mathf.Sin(angle2 * Mathf.PI / 180.0f);
-            float y = startPoint.y + Mathf.Cos(angle2 * Mathf.PI / 180);
+            float x = startPoint.x + Mathf.Sin(star_angle * Mathf.PI / 180.0f);
+            float y = startPoint.y + Mathf.Cos(star_angle * Mathf.PI / 180);
             Vector2 dir = (new Vector3(x, y, 0) - startPoint).normalized * projectileSpeed;
             GameObject bullet = Instantiate(ProjectilePrefab, startPoint, Quaternion.identity);
             bullet.transform.localScale = new Vector3(3, 3, 0);
             bullet.GetComponent<Rigidbody2D>().velocity = new Vector2(dir.x, dir.y);
             bullet.transform.rotation = Quaternion.LookRotation(Vector3.forward, bossPosition.position);
             Destroy(bullet, 3);
-            // angle2 is kept between calls, so after six steps it has advanced 360 and the next
+            // star_angle is kept between calls, so after six steps it has advanced 360 and the next
             // star starts in the same direction.
-            angle2 += angleStep;
+            star_angle += angleStep;
         }
     }
 
