@@ -8,9 +8,9 @@ public class MenuCam : MonoBehaviour
 
 	private void Update()
     {
-		Vector3 rMouse = cam.ScreenToWorldPoint(Input.mousePosition);
+		Vector3 mouseWorldPosition = cam.ScreenToWorldPoint(Input.mousePosition);
 		// The camera aims halfway between the player and the mouse.
-		Vector3 togo = (player.position + rMouse) / 2;
+		Vector3 togo = (player.position + mouseWorldPosition) / 2;
 		// Keeps each axis within threshold of the player. With threshold 3, player x 0 and
 		// midpoint x 5, x becomes 3.
 		Vector3 newPos = new Vector3(Mathf.Clamp(togo.x, -threshold + player.position.x, threshold + player.position.x),
