@@ -144,7 +144,7 @@ public class MenuControll : MonoBehaviour
     public void Explosion()
     {
         // Spawns at the target's x,y with z 0 and no rotation.
-        var effect = Instantiate(explode, 
+        Instantiate(explode, 
             new Vector2(target.position.x, target.position.y), 
             Quaternion.identity);
     }

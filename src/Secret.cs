@@ -158,7 +158,7 @@ public class Secret : MonoBehaviour
             float y = startPoint.y + Mathf.Cos((bossPosition.rotation.z * angle) * Mathf.PI / 180);
             Vector2 dir = (new Vector3(x, y, bossPosition.rotation.z) - startPoint).normalized * projectileSpeed;
             GameObject bullet = Instantiate(ProjectilePrefab, startPoint, Quaternion.identity);
-            bullet.GetComponent<Rigidbody2D>().velocity = new Vector2(dir.x, dir.y);
+            bullet.GetComponent<Rigidbody2D>().velocity = dir;
             bullet.transform.rotation = bossPosition.rotation;
             Destroy(bullet, 3);
             // angle grows without wrapping; with one bullet per call it rises by 10 every 0.02 s.
@@ -181,7 +181,7 @@ public class Secret : MonoBehaviour
             float y = startPoint.y + Mathf.Cos((bossPosition.rotation.z *moving_circle_angle + (180 * i)) * Mathf.PI / 180);
             Vector2 dir = (new Vector3(x, y, 0) - startPoint).normalized * projectileSpeed;
             GameObject bullet = Instantiate(ProjectilePrefab, startPoint, Quaternion.identity);
-            bullet.GetComponent<Rigidbody2D>().velocity = new Vector2(dir.x, dir.y);
+            bullet.GetComponent<Rigidbody2D>().velocity = dir;
             bullet.transform.rotation = Quaternion.LookRotation(Vector3.forward, bossPosition.position);
             Destroy(bullet, 3);
         }
@@ -211,7 +211,7 @@ public class Secret : MonoBehaviour
             float y = tomfooleryPosition.position.y + Mathf.Cos(hemi_angle * Mathf.PI / 180);
             Vector2 dir = (new Vector3(x, y, 0) - tomfooleryPosition.position).normalized * projectileSpeed;
             GameObject bullet = Instantiate(ProjectilePrefab, tomfooleryPosition.position, Quaternion.identity);
-            bullet.GetComponent<Rigidbody2D>().velocity = new Vector2(dir.x, dir.y);
+            bullet.GetComponent<Rigidbody2D>().velocity = dir;
             bullet.transform.rotation = Quaternion.LookRotation(Vector3.forward, tomfooleryPosition.position);
             Destroy(bullet, 3);
              hemi_angle += incrementation_value;
@@ -232,7 +232,7 @@ public class Secret : MonoBehaviour
             Vector2 dir = (new Vector3(x, y, 0) - startPoint).normalized * projectileSpeed;
             GameObject bullet = Instantiate(ProjectilePrefab, startPoint, Quaternion.identity);
             bullet.transform.localScale = new Vector3(3, 3, 0);
-            bullet.GetComponent<Rigidbody2D>().velocity = new Vector2(dir.x, dir.y);
+            bullet.GetComponent<Rigidbody2D>().velocity = dir;
             bullet.transform.rotation = Quaternion.LookRotation(Vector3.forward, bossPosition.position);
             Destroy(bullet, 3);
             // star_angle is kept between calls, so after six steps it has advanced 360 and the next

@@ -11,8 +11,7 @@ namespace BrataVel.OffScreenIndicator
     {
         public static Vector3 GetScreenPosition(Camera mainCamera, Vector3 targetPosition)
         {
-            Vector3 screenPosition = mainCamera.WorldToScreenPoint(targetPosition);
-            return screenPosition;
+            return mainCamera.WorldToScreenPoint(targetPosition);
         }
 
         /// <summary>
